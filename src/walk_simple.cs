@@ -127,12 +127,12 @@ public class walk_simple : MonoBehaviour
                 if ((senh > 0))
                 {
                     speed = 5;
-                    transform.position = (transform.position + ((new Vector3(leader.transform.TransformDirection(Vector3.right).x, 0, leader.transform.TransformDirection(Vector3.forward).z) * speed) * Time.deltaTime));
+                    transform.position = (transform.position + ((new Vector3(leader.transform.TransformDirection(Vector3.right).x, 0, leader.transform.TransformDirection(Vector3.right).z) * speed) * Time.deltaTime));
                 }
                 if ((senh < 0))
                 {
                     speed = 5;
-                    transform.position = (transform.position + ((new Vector3(leader.transform.TransformDirection(Vector3.left).x, 0, leader.transform.TransformDirection(Vector3.back).z) * speed) * Time.deltaTime));
+                    transform.position = (transform.position + ((new Vector3(leader.transform.TransformDirection(Vector3.left).x, 0, leader.transform.TransformDirection(Vector3.left).z) * speed) * Time.deltaTime));
                 }
             }
         }
