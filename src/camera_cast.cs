@@ -43,5 +43,9 @@ public class camera_cast : MonoBehaviour
                 tame = 0;
             }
         }
+        else
+        {
+            tame = 0;
+        }
     }
 }

@@ -59,7 +59,10 @@ public class menu : MonoBehaviour
     public virtual void soff()
     {
         splaash = true;
-        ads.SendMessage("showAdmobBanner");
+        if ((ads != null))
+        {
+            ads.SendMessage("showAdmobBanner");
+        }
     }
 
     public virtual void Update()
@@ -83,14 +86,20 @@ public class menu : MonoBehaviour
             if (isquit)
             {
                 isquit = false;
-                ads.SendMessage("showAdmobBanner");
-                ads.SendMessage("hideNativeAd");
+                if ((ads != null))
+                {
+                    ads.SendMessage("showAdmobBanner");
+                    ads.SendMessage("hideNativeAd");
+                }
             }
             else
             {
                 isquit = true;
-                ads.SendMessage("HideAdmobbanner");
-                ads.SendMessage("showNativeAd");
+                if ((ads != null))
+                {
+                    ads.SendMessage("HideAdmobbanner");
+                    ads.SendMessage("showNativeAd");
+                }
             }
         }
     }
@@ -182,8 +191,11 @@ public class menu : MonoBehaviour
                 if (GUI.Button(new Rect(1040, 460, 80, 80), string.Empty, no))
                 {
                     isquit = false;
-                    ads.SendMessage("showAdmobBanner");
-                    ads.SendMessage("hideNativeAd");
+                    if ((ads != null))
+                    {
+                        ads.SendMessage("showAdmobBanner");
+                        ads.SendMessage("hideNativeAd");
+                    }
                 }
             }
             else

@@ -132,7 +132,9 @@ public class GameTests
     public void GazeOnPaonHaltsTheWalkIgnoresRepeatsForTwoSecondsAndALaterGazeWalksAgain()
     {
         Load("jungle_vr");
-        Do("look 80 0", "wait 0.6");
+        Do("look 80 0", "wait 0.3", "look 0 0", "wait 0.3", "look 80 0", "wait 0.3");
+        Assert.Equal("red", Marker);
+        Do("wait 0.3");
         Assert.Equal("green", Marker);
         Do("wait 1");
         Assert.Equal("green", Marker);
@@ -140,7 +142,7 @@ public class GameTests
         Vector3 halted = At("Player");
         Do("wait 1");
         Assert.Equal(halted, At("Player"));
-        Do("look 80 0", "wait 0.1");
+        Do("look 80 0", "wait 0.55");
         Assert.Equal("red", Marker);
         Do("look 0 0", "wait 1");
         Near(halted.x, halted.z + 5, At("Player"));
