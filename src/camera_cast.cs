@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class camera_cast : MonoBehaviour
 {
-    private float tame = 0;
+    private float gaze_time = 0;
     public GameObject banda;
     public AudioSource bol_danoo;
     public float tame_danoo = 0f;
@@ -30,22 +30,22 @@ public class camera_cast : MonoBehaviour
         {
             if (((hit.collider.gameObject).name.Equals("Paon") || (hit.collider.gameObject).name.Equals("Banda")))
             {
-                tame += ((float)Time.deltaTime);
+                gaze_time += ((float)Time.deltaTime);
                 // Past 0.5 seconds of gaze this sends every frame. walk and walk_simple ignore
                 // repeat calls for 2 seconds after each toggle.
-                if ((tame > 0.5f))
+                if ((gaze_time > 0.5f))
                 {
                     banda.SendMessage("start_stop");
                 }
             }
             else
             {
-                tame = 0;
+                gaze_time = 0;
             }
         }
         else
         {
-            tame = 0;
+            gaze_time = 0;
         }
     }
 }

@@ -5,11 +5,11 @@ public class menu : MonoBehaviour
     private float native_width = 1280;
     private float native_height = 800;
     public Texture patti;
-    private float waqt;
-    private bool loding = false;
+    private float loading_time;
+    private bool loading = false;
     public Texture splash;
     [System.NonSerializedAttribute]
-    private static bool splaash = false;
+    private static bool splash_done = false;
     public Texture quit_bg;
     public GUIStyle yes;
     public GUIStyle no;
@@ -46,7 +46,7 @@ public class menu : MonoBehaviour
         if ((ads != null))
         {
             ads.SendMessage("hideNativeAd");
-            if (splaash)
+            if (splash_done)
             {
                 ads.SendMessage("showAdmobBanner");
             }
@@ -58,7 +58,7 @@ public class menu : MonoBehaviour
 
     public virtual void soff()
     {
-        splaash = true;
+        splash_done = true;
         if ((ads != null))
         {
             ads.SendMessage("showAdmobBanner");
@@ -81,7 +81,7 @@ public class menu : MonoBehaviour
         }
         // Escape opens or closes the quit screen, but only after the splash. Opening swaps the
         // banner for a native ad; closing swaps back.
-        if ((Input.GetKeyUp(KeyCode.Escape) && splaash))
+        if ((Input.GetKeyUp(KeyCode.Escape) && splash_done))
         {
             if (isquit)
             {
@@ -156,23 +156,23 @@ public class menu : MonoBehaviour
         float rx = (Screen.width / native_width);
         float ry = (Screen.height / native_height);
         GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
-        // After Play, the load object is shown. Once waqt passes 5, vrmode loads scene index 1 a
-        // second later.
-        if (loding)
+        // After Play, the load object is shown. Once loading_time passes 5, vrmode loads scene index
+        // 1 a second later.
+        if (loading)
         {
             if ((load.activeInHierarchy == false))
             {
                 load.SetActive(true);
             }
-            waqt += ((float)Time.deltaTime);
-            if ((waqt > 5))
+            loading_time += ((float)Time.deltaTime);
+            if ((loading_time > 5))
             {
                 StartCoroutine(vrmode());
             }
         }
         else if ((pp == false))
         {
-            if ((splaash == false))
+            if ((splash_done == false))
             {
                 GUI.DrawTexture(new Rect(0, 0, 1280, 800), splash);
                 remove_ad_btn.SetActive(false);
@@ -206,7 +206,7 @@ public class menu : MonoBehaviour
                 {
                     Camera.main.gameObject.SendMessage("telterel_button", "Main Menu Play Button");
                     // Set first so that the next OnGUI takes the loading branch.
-                    loding = true;
+                    loading = true;
                     if ((ads != null))
                     {
                         StartCoroutine(showAd());

@@ -9,7 +9,7 @@ public class walk : MonoBehaviour
     public Texture red;
     public Material mat;
     public float speed;
-    private bool aiwen;
+    private bool halted;
     private bool can_call;
     public GameObject leader;
     private GameObject ads;
@@ -28,7 +28,7 @@ public class walk : MonoBehaviour
         Time.timeScale = 1;
         // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
         Screen.sleepTimeout = -1;
-        // Red marks walking and green marks halted; aiwen true means halted.
+        // Red marks walking and green marks halted.
         mat.mainTexture = red;
     }
 
@@ -45,15 +45,15 @@ public class walk : MonoBehaviour
         if (can_call == false)
         {
             can_call = true;
-            if (aiwen)
+            if (halted)
             {
                 mat.mainTexture = red;
-                aiwen = false;
+                halted = false;
             }
             else
             {
                 mat.mainTexture = green;
-                aiwen = true;
+                halted = true;
             }
             Invoke("can_call_false", 2);
         }
@@ -97,7 +97,7 @@ public class walk : MonoBehaviour
                 isgp = true;
             }
         }
-        if (!aiwen)
+        if (!halted)
         {
             if ((isgp == false))
             {

@@ -10,7 +10,7 @@ public class walk_simple : MonoBehaviour
     public Texture green;
     public Texture red;
     public Material mat;
-    private bool aiwen;
+    private bool halted;
     public GameObject leader;
     private GameObject ads;
     private bool isgp;
@@ -44,15 +44,15 @@ public class walk_simple : MonoBehaviour
         if (can_call == false)
         {
             can_call = true;
-            if (aiwen)
+            if (halted)
             {
                 mat.mainTexture = red;
-                aiwen = false;
+                halted = false;
             }
             else
             {
                 mat.mainTexture = green;
-                aiwen = true;
+                halted = true;
             }
             Invoke("can_call_false", 2);
         }

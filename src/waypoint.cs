@@ -11,7 +11,7 @@ public class waypoint : MonoBehaviour
     private int point;
     private int i;
     public bool loop;
-    private bool aiwen = false;
+    private bool halted = false;
     private Transform[] waypoint_transform;
 
     public virtual void Awake()
@@ -29,7 +29,7 @@ public class waypoint : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((aiwen == false))
+        if ((halted == false))
         {
             // Distance is measured on the XZ plane only, so height does not delay arrival. Within
             // 10 units counts as reached.
@@ -45,9 +45,9 @@ public class waypoint : MonoBehaviour
                 {
                     if ((loop == false))
                     {
-                        // Without loop it halts at the last point for good, because aiwen is never
+                        // Without loop it halts at the last point for good, because halted is never
                         // cleared.
-                        aiwen = true;
+                        halted = true;
                     }
                     else
                     {

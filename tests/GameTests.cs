@@ -16,7 +16,7 @@ public class GameTests
     void Load(string scene, int vrMode = 0)
     {
         Console.SetOut(output);
-        typeof(menu).GetField("splaash", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(menu).GetField("splash_done", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Input.axes.Clear();
         Engine.quit = false;
         PlayerPrefs.SetInt("VRMode", vrMode);
