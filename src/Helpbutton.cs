@@ -13,7 +13,7 @@ public class Helpbutton : MonoBehaviour
         // Keeps a 237:163 aspect at half the screen height, centred. Example: at 800 high it is
         // 400 by about 581.6, at x = width/2 - 290.8. The ratio stays float only because the float
         // product is evaluated first.
-        GameObject.Find("animationList").GetComponent<GUITexture>().pixelInset = new Rect(Screen.width * 1 / 2 - Screen.height * 0.5f * 237 / 163 / 2, Screen.height * 0.25f, Screen.height * 0.5f * 237 / 163, Screen.height * 0.5f);
+        GameObject.Find("animationList").GetComponent<GUITexture>().pixelInset = new Rect(Screen.width / 2 - Screen.height * 0.5f * 237 / 163 / 2, Screen.height * 0.25f, Screen.height * 0.5f * 237 / 163, Screen.height * 0.5f);
     }
 
     public virtual void OnMouseDown()

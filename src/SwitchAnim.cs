@@ -12,11 +12,11 @@ public class SwitchAnim : MonoBehaviour
         // steps back.
         if ((this.name == "rightButton"))
         {
-            ((AnimationManager)target.GetComponent(typeof(AnimationManager))).NextAnim();
+            target.GetComponent<AnimationManager>().NextAnim();
         }
         else
         {
-            ((AnimationManager)target.GetComponent(typeof(AnimationManager))).PrevAnim();
+            target.GetComponent<AnimationManager>().PrevAnim();
         }
         // These checks read the new "animer" value, so they must follow the step call.
         if ((target.GetComponent<Animator>().GetInteger("animer") == 0))

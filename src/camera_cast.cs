@@ -21,16 +21,16 @@ public class camera_cast : MonoBehaviour
             bol_danoo.Play();
             tame_danoo = 20;
         }
-        tame_danoo -= ((float)Time.deltaTime);
-        RaycastHit hit = new RaycastHit();
-        Debug.DrawRay(transform.position, (gameObject.transform.TransformDirection(Vector3.forward) * 100), Color.green);
+        tame_danoo -= Time.deltaTime;
+        RaycastHit hit;
+        Debug.DrawRay(transform.position, (transform.TransformDirection(Vector3.forward) * 100), Color.green);
         // Casts 100 units along the camera's forward.
-        Physics.Raycast(transform.position, gameObject.transform.TransformDirection(Vector3.forward), out hit, 100);
+        Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hit, 100);
         if ((hit.transform != null))
         {
-            if (((hit.collider.gameObject).name.Equals("Paon") || (hit.collider.gameObject).name.Equals("Banda")))
+            if ((hit.collider.gameObject.name.Equals("Paon") || hit.collider.gameObject.name.Equals("Banda")))
             {
-                gaze_time += ((float)Time.deltaTime);
+                gaze_time += Time.deltaTime;
                 // Past 0.5 seconds of gaze this sends every frame. walk and walk_simple ignore
                 // repeat calls for 2 seconds after each toggle.
                 if ((gaze_time > 0.5f))

@@ -17,9 +17,8 @@ public class height_factor : MonoBehaviour
         // to face back toward the camera.
         fwd_cameras = cameras.transform.TransformPoint((Vector3.forward * 1.5f));
         transform.position = new Vector3(fwd_cameras.x, (banda.transform.position.y - 2.5f), fwd_cameras.z);
-        float yaw = (cameras.transform.eulerAngles.y + 180);
         Vector3 angles = transform.eulerAngles;
-        angles.y = yaw;
+        angles.y = cameras.transform.eulerAngles.y + 180;
         transform.eulerAngles = angles;
     }
 }

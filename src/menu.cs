@@ -8,7 +8,6 @@ public class menu : MonoBehaviour
     private float loading_time;
     private bool loading = false;
     public Texture splash;
-    [System.NonSerializedAttribute]
     private static bool splash_done = false;
     public Texture quit_bg;
     public GUIStyle yes;
@@ -40,7 +39,7 @@ public class menu : MonoBehaviour
             ads = GameObject.FindGameObjectWithTag("ishtehaar");
             if ((ads != null))
             {
-                Debug.Log(("istehaar " + (ads.gameObject).name));
+                Debug.Log(("istehaar " + ads.name));
             }
         }
         if ((ads != null))
@@ -164,7 +163,7 @@ public class menu : MonoBehaviour
             {
                 load.SetActive(true);
             }
-            loading_time += ((float)Time.deltaTime);
+            loading_time += Time.deltaTime;
             if ((loading_time > 5))
             {
                 StartCoroutine(vrmode());
@@ -242,10 +241,5 @@ public class menu : MonoBehaviour
         Handheld.StartActivityIndicator();
         yield return new WaitForSeconds(6);
         Handheld.StopActivityIndicator();
-    }
-
-    public virtual void Main()
-    {
-
     }
 }

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class move_dino_seedha : MonoBehaviour
 {
-    public move_dino_seedha()
-    {
-
-    }
-
     public virtual void Start()
     {
 
@@ -20,9 +15,8 @@ public class move_dino_seedha : MonoBehaviour
     {
         if ((Time.timeScale != 0))
         {
-            float newZ = (transform.position.z - (Time.deltaTime * 3));
             Vector3 position = transform.position;
-            position.z = newZ;
+            position.z -= Time.deltaTime * 3;
             transform.position = position;
         }
     }

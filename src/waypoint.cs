@@ -22,7 +22,7 @@ public class waypoint : MonoBehaviour
         i = 0;
         while ((i < waypoint_parent.transform.GetChildCount()))
         {
-            waypoint_transform[i] = waypoint_parent.transform.GetChild(i).transform;
+            waypoint_transform[i] = waypoint_parent.transform.GetChild(i);
             i++;
         }
     }
