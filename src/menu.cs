@@ -154,7 +154,7 @@ public class menu : MonoBehaviour
         // 1.5 on both axes.
         float rx = (Screen.width / native_width);
         float ry = (Screen.height / native_height);
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
         // After Play, the load object is shown. Once loading_time passes 5, vrmode loads scene index
         // 1 a second later.
         if (loading)
@@ -173,13 +173,13 @@ public class menu : MonoBehaviour
         {
             if ((splash_done == false))
             {
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), splash);
+                GUI.DrawTexture(new Rect(0, 0, native_width, native_height), splash);
                 remove_ad_btn.SetActive(false);
             }
             else if (isquit)
             {
                 remove_ad_btn.SetActive(false);
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), kala);
+                GUI.DrawTexture(new Rect(0, 0, native_width, native_height), kala);
                 GUI.DrawTexture(new Rect(648, 88, 625, 625), quit_bg);
                 GUI.DrawTexture(new Rect(735, 150, 450, 76), quitTxt);
                 GUI.DrawTexture(new Rect(15, 200, 608, 383), patti);

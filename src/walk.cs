@@ -26,8 +26,7 @@ public class walk : MonoBehaviour
     public virtual void Awake()
     {
         Time.timeScale = 1;
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Red marks walking and green marks halted.
         mat.mainTexture = red;
     }
@@ -132,10 +131,10 @@ public class walk : MonoBehaviour
     {
         float rx = (Screen.width / native_width);
         float ry = (Screen.height / native_height);
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
         if (isgp)
         {
-            GUI.DrawTexture(new Rect(0, 0, 1280, 800), kala);
+            GUI.DrawTexture(new Rect(0, 0, native_width, native_height), kala);
             GUI.DrawTexture(new Rect(648, 88, 625, 625), gp_tex);
             GUI.DrawTexture(new Rect(689, 150, 543, 74), gpTxt);
             GUI.DrawTexture(new Rect(15, 200, 608, 383), title);

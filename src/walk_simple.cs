@@ -28,8 +28,7 @@ public class walk_simple : MonoBehaviour
     public virtual void Awake()
     {
         Time.timeScale = 1;
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         mat.mainTexture = red;
     }
 
@@ -152,10 +151,10 @@ public class walk_simple : MonoBehaviour
     {
         float rx = (Screen.width / native_width);
         float ry = (Screen.height / native_height);
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
         if (isgp)
         {
-            GUI.DrawTexture(new Rect(0, 0, 1280, 800), kala);
+            GUI.DrawTexture(new Rect(0, 0, native_width, native_height), kala);
             GUI.DrawTexture(new Rect(648, 88, 625, 625), gp_tex);
             GUI.DrawTexture(new Rect(689, 150, 543, 74), gpTxt);
             GUI.DrawTexture(new Rect(15, 250, 581, 290), title);

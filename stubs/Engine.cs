@@ -139,6 +139,11 @@ namespace UnityEngine
         public static int width = 1280, height = 800, sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class QualitySettings
     {
         public static int vSyncCount;
